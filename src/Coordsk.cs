@@ -30,6 +30,13 @@ namespace CorrectionDensity
         private double[,] s42dla = new double[126, 257];
         private double[,] s42dfi = new double[126, 257];
         private double[] koef = new double[36];
+
+        public enum CoordType
+        {
+            WGS84,
+            BESSEL,
+            KRASOVSKI
+        }
         
         public Coordsk()
         {

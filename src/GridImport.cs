@@ -2227,4 +2227,20 @@ namespace CorrectionDensity
         }
         
     }
+
+    /// <summary>
+    /// Header of a Geosoft binary grid, read field by field by the Geosoft loaders.
+    /// </summary>
+    public class geos
+    {
+        public int ES, SF, NE, NV, KX;
+        public double DE, DV, X0, Y0, ROT, ZBASE, ZMULT;
+    }
+
+    public class MyException : Exception
+    {
+        public MyException(string format, params object[] args) : base(string.Format(format, args))
+        {
+        }
+    }
 }
