@@ -196,8 +196,9 @@ namespace CorrectionDensity
                     }
                 case 3:
                     {
-                        // Projected grids take (b, a) unchanged: b becomes xin and a becomes yin,
-                        // with no sign or order normalisation.
+                        // Gauss-Krüger grids take (b, a) unchanged: b becomes xin and a becomes yin,
+                        // with no sign or order normalisation. UTM (7 and 8) takes a as the
+                        // easting xin and b as the northing yin.
                         xin = b;
                         yin = a;
                         switch (ll)
@@ -318,8 +319,8 @@ namespace CorrectionDensity
                     }
                 case 7:
                     {
-                        xin = b;
-                        yin = a;
+                        xin = a;
+                        yin = b;
                         switch (ll)
                         {
                             case 1:
@@ -348,8 +349,8 @@ namespace CorrectionDensity
                     }
                 case 8:
                     {
-                        xin = b;
-                        yin = a;
+                        xin = a;
+                        yin = b;
                         switch (ll)
                         {
                             case 1:
@@ -379,7 +380,7 @@ namespace CorrectionDensity
                 case 9:
                     {
                         // Geographic input is taken in its given order, a as xin and b as yin,
-                        // which is the reverse of the grid cases.
+                        // which is the reverse of the Gauss-Krüger cases.
                         xin = a;
                         yin = b;
                         switch (ll)
