@@ -174,15 +174,13 @@ namespace CorrectionDensity
 
             if (!fila)
             {
-                // The index is floored, then cast to uint and clamped to nx-2 so that r+1 stays
-                // inside the array. For example, xlo = 0, xstp = 10, ix = 35 gives r = 3 and g1 =
-                // 0.5. A point left of xlo floors to a negative value before the cast.
-                r = (uint)Math.Floor((ix - xlo) / xstp);
-                if (r < 0) r = 0;
+                // The index is floored, clamped to 0 before the cast to uint, and clamped to
+                // nx-2 so that r+1 stays inside the array. For example, xlo = 0, xstp = 10, ix =
+                // 35 gives r = 3 and g1 = 0.5. A point left of xlo takes the first cell.
+                r = (uint)Math.Max(0, Math.Floor((ix - xlo) / xstp));
                 if (r > nx - 2) r = nx - 2;
 
-                c = (uint)Math.Floor((iy - ylo) / ystp);
-                if (c < 0) c = 0;
+                c = (uint)Math.Max(0, Math.Floor((iy - ylo) / ystp));
                 if (c > ny - 2) c = ny - 2;
 
                 x1 = r * xstp + xlo;
@@ -351,6 +349,7 @@ namespace CorrectionDensity
         /// <returns></returns>
         private bool LoadEsriAsciiGrid(string sFileName, bool bHeader)
         {
+            nblanks = 0;
             zlo = 1E+38;
             zhi = -1E+38;
 
@@ -644,6 +643,8 @@ namespace CorrectionDensity
                                 vsr += val * val;
                                 vn++;
                             }
+                            else
+                                nblanks++;
 
                             colNumber++;
                             if (colNumber == nx)
@@ -749,11 +750,10 @@ namespace CorrectionDensity
                             else
                                 fpoints[cn, rn] = buf[cn];
 
-                            // This compares a float with the double blankval, so a match requires
-                            // the float to widen exactly to 1.70141E+038.
-                            if (buf[cn] == blankval) nblanks++;
+                            // The float cells are compared with blankval narrowed to float.
+                            if (buf[cn] == (float)blankval) nblanks++;
 
-                            if (buf[cn] != blankval)
+                            if (buf[cn] != (float)blankval)
                             {
                                 if (zlo > buf[cn]) zlo = buf[cn];
                                 if (zhi < buf[cn]) zhi = buf[cn];
@@ -1685,6 +1685,7 @@ namespace CorrectionDensity
         /// <returns></returns>
         private bool LoadWindowEsriAscii(string sFileName, double gx1, double gx2, double gy1, double gy2, uint lem)
         {
+            nblanks = 0;
             zlo = 1E+38;
             zhi = -1E+38;
 
