@@ -1123,6 +1123,10 @@ namespace CorrectionDensity
                     }
                     nx = (uint)br.ReadInt16();
                     ny = (uint)br.ReadInt16();
+                    // onv is passed as the row stride to ReadFromHugeSurferGrid when reading this
+                    // window, so it keeps the file's nx.
+                    onv = nx;
+                    one = ny;
                     nexl = br.ReadDouble();
                     xhi = br.ReadDouble();
                     neyl = br.ReadDouble();
@@ -1132,13 +1136,13 @@ namespace CorrectionDensity
                     gridtype = GridType.gtSurferGSBin;
 
                     // Desast..... ne edinoj informatsii o rasmere ============================
-                    xstp = (xhi - xlo) / (nx - 1);
-                    ystp = (yhi - ylo) / (ny - 1);
+                    xstp = (xhi - nexl) / (nx - 1);
+                    ystp = (yhi - neyl) / (ny - 1);
 
                     l0 = (uint)Math.Floor((gx1 - nexl) / xstp) - lem;
                     uint l1 = (uint)Math.Ceiling((gx2 - nexl) / xstp) + lem;
                     k0 = (uint)Math.Floor((gy1 - neyl) / ystp) - lem;
-                    uint k1 = (uint)Math.Ceiling((gy2 - ylo) / ystp) + lem;
+                    uint k1 = (uint)Math.Ceiling((gy2 - neyl) / ystp) + lem;
 
                     // For example, l0 = 4 and l1 = 9 give nx = 6 window columns, and xlo moves to
                     // nexl + 4*xstp.
@@ -1147,15 +1151,10 @@ namespace CorrectionDensity
                     xlo = nexl + l0 * xstp;
                     ylo = neyl + k0 * ystp;
 
-                    xhi += l1 * xstp;
-                    yhi += k1 * ystp;
+                    xhi = nexl + l1 * xstp;
+                    yhi = neyl + k1 * ystp;
                     xrange = xhi - xlo;
                     yrange = yhi - ylo;
-
-                    // onv is passed as the row stride to ReadFromHugeSurferGrid when reading this
-                    // window.
-                    onv = ny;
-                    one = nx;
 
                     ////////========================================================
 
@@ -1174,9 +1173,8 @@ namespace CorrectionDensity
                     zhi = -1E+39;
                     tk = 0;
 
-                    // The buffer has one slot more than the window width, and the read stops at
-                    // that width because of the row-length argument.
-                    float[] crap = new float[l1 - l0 + 2];
+                    // The buffer holds one window row, and the read stops at its length.
+                    float[] crap = new float[l1 - l0 + 1];
 
                     double vn1 = 0;
                     double vn2 = 0;
@@ -1284,20 +1282,21 @@ namespace CorrectionDensity
                     one = (uint)gh.NE;
 
                     // vyboram limity
-                    r = (uint)Math.Floor((gx1 - gh.X0) / gh.DE) - lem;
-                    uint r1 = (uint)Math.Ceiling((gx2 - gh.X0) / gh.DE) + lem;
-                    c = (uint)Math.Floor((gy1 - gh.Y0) / gh.DE) - lem;
-                    uint c1 = (uint)Math.Ceiling((gy2 - gh.Y0) / gh.DE) + lem;
+                    double dx = gh.KX == -1 ? gh.DV : gh.DE, dy = gh.KX == -1 ? gh.DE : gh.DV;
+                    r = (uint)Math.Floor((gx1 - gh.X0) / dx) - lem;
+                    uint r1 = (uint)Math.Ceiling((gx2 - gh.X0) / dx) + lem;
+                    c = (uint)Math.Floor((gy1 - gh.Y0) / dy) - lem;
+                    uint c1 = (uint)Math.Ceiling((gy2 - gh.Y0) / dy) + lem;
 
                     // proveriaem ne lezt li za granitsu chego ili ne 0 (neg chislo)
-                    if (r < 0 || c < 0)
+                    if ((int)r < 0 || (int)c < 0)
                     {
                         br.Close();
                         throw new MyException("Required grid is greater then {0}", sFileName);
                     }
                     if (gh.KX == -1)
                     {
-                        if (r1 > gh.NV || c1 > gh.NE)
+                        if (r1 >= gh.NV || c1 >= gh.NE)
                         {
                             br.Close();
                             throw new MyException("Required grid is greater then {0}", sFileName);
@@ -1305,7 +1304,7 @@ namespace CorrectionDensity
                     }
                     else
                     {
-                        if (r1 > gh.NE || c1 > gh.NV)
+                        if (r1 >= gh.NE || c1 >= gh.NV)
                         {
                             br.Close();
                             throw new MyException("Required grid is greater then {0}", sFileName);
@@ -1579,8 +1578,8 @@ namespace CorrectionDensity
                             uint c1 = (uint)Math.Ceiling((gy2 - ylo) / ystp) + lem;
                             // onv and one are taken here before nx and ny are replaced by the
                             // window sizes.
-                            onv = ny;
-                            one = nx;
+                            onv = nx;
+                            one = ny;
 
                             nx = r1 - r + 1;
                             ny = c1 - c + 1;
@@ -1616,7 +1615,7 @@ namespace CorrectionDensity
 
                                 uint l0 = 0;
 
-                                var buf = new double[r1 - r + 2];
+                                var buf = new double[r1 - r + 1];
 
                                 for (tp = c; tp <= c1; tp++)
                                 {
@@ -1942,6 +1941,8 @@ namespace CorrectionDensity
 
                     double galo = xlo;
                     double gabe = ylo;
+                    onv = nx;
+                    one = ny;
                     nx = r1 - r + 1;
                     ny = c1 - c + 1;
 
@@ -1953,13 +1954,12 @@ namespace CorrectionDensity
                     xrange = xhi - xlo;
                     yrange = yhi - ylo;
                     //--------------------------------------
-
+                    if (!ConstructArrays()) return false;
 
                     // на буквенном заголовке заканчиваем
                     char[] chsep = { ',', ' ' }; // комма с пробелом
                     int rowNumber = 0; // строка - по y
                     int colNumber = 0; // столбец - по x
-                    int lineNumber = 0;
                     string[] strs;
                     int splitBy = 0;
                     int j;
@@ -1977,30 +1977,30 @@ namespace CorrectionDensity
                         {
                             if (!double.TryParse(strs[j], out val)) return false;
 
-                            if (val != blankval &&
-                                j >= r && j <= r1 &&
-                                lineNumber >= c && lineNumber <= c1)
+                            if (colNumber >= r && colNumber <= r1 &&
+                                rowNumber >= c && rowNumber <= c1)
                             {
-                                if (useDouble) dpoints[colNumber, rowNumber] = val;
-                                else fpoints[colNumber, rowNumber] = (float)val;
+                                if (val != blankval)
+                                {
+                                    if (useDouble) dpoints[colNumber - r, rowNumber - c] = val;
+                                    else fpoints[colNumber - r, rowNumber - c] = (float)val;
 
-
-                                vn1 += val;
-                                vn2 += val * val;
-                                vn++;
+                                    vn1 += val;
+                                    vn2 += val * val;
+                                    vn++;
+                                }
+                                else
+                                    if (useDouble) dpoints[colNumber - r, rowNumber - c] = blankval;
+                                    else fpoints[colNumber - r, rowNumber - c] = (float)blankval;
                             }
-                            else
-                                if (useDouble) dpoints[colNumber, rowNumber] = blankval;
-                                else fpoints[colNumber, rowNumber] = (float)blankval;
 
                             colNumber++;
-                            if (colNumber == nx)
+                            if (colNumber == onv)
                             {
                                 colNumber = 0;
                                 rowNumber++;
                             }
                         }
-                        lineNumber++;
                     }
 
                     if (vn > 1)

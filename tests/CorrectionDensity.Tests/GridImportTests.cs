@@ -64,5 +64,46 @@ namespace CorrectionDensity.Tests
             Assert.False(gi.LoadGrid("", false, false));
             Assert.False(gi.LoadGrid(path, false, false));
         }
+
+        [Fact]
+        public void LoadWindowGridReadsEveryFormat()
+        {
+            string dir = Grids.Dir();
+            foreach (string format in Grids.Formats)
+            {
+                double dy = Grids.StepY(format);
+                string path = Grids.Write(dir, format, (i, j) => Grids.Plane(100 + 10 * i, 200 + dy * j));
+                for (uint lem = 0; lem <= 1; lem++)
+                {
+                    string what = format + " lem " + lem;
+                    GridImport gi = new GridImport();
+                    // The window's nodes are x 120 to 130 and y 200 + dy to 200 + 2 dy, plus lem on
+                    // each side; with lem = 1 it reaches the top right node.
+                    Assert.True(gi.LoadWindowGrid(path, 122, 128, 202 + dy, 198 + 2 * dy, lem), what);
+                    Assert.Equal(2 + 2 * lem, gi.nx);
+                    Assert.Equal(2 + 2 * lem, gi.ny);
+                    Near(120 - 10 * lem, gi.xlo, what + " xlo");
+                    Near(200 + dy * (1 - lem), gi.ylo, what + " ylo");
+                    Near(130 + 10 * lem, gi.xhi, what + " xhi");
+                    Near(200 + dy * (2 + lem), gi.yhi, what + " yhi");
+                    for (int i = 0; i < gi.nx; i++)
+                        for (int j = 0; j < gi.ny; j++)
+                            Near(Grids.Plane(gi.xlo + 10 * i, gi.ylo + dy * j), gi.fpoints[i, j], what + " node " + i + "," + j);
+                    Near(Grids.Plane(125, 200 + 1.5 * dy), gi.BilinearInterpol(125, 200 + 1.5 * dy, false), what + " inner point");
+                }
+            }
+        }
+
+        [Fact]
+        public void GeosoftWindowPastTheGridThrows()
+        {
+            string dir = Grids.Dir();
+            foreach (string format in new[] { "geosoft", "geosoft-kx" })
+            {
+                string path = Grids.Write(dir, format, (i, j) => Grids.Plane(100 + 10 * i, 200 + 20 * j));
+                Assert.Throws<MyException>(() => new GridImport().LoadWindowGrid(path, 95, 128, 222, 238));
+                Assert.Throws<MyException>(() => new GridImport().LoadWindowGrid(path, 112, 141, 222, 238));
+            }
+        }
     }
 }
