@@ -285,10 +285,10 @@ namespace CorrectionDensity
             dd.Clear();
             uu.Clear();
             cb_dens.Items.Clear();
-            // cs is built by repeated addition, so rounding can leave the last step just above dto
-            // and drop it. Example: 2.0 to 3.0 by 0.05 gives 20 or 21 entries, depending on that
-            // rounding. dstp must be positive or this loop never ends.
-            for (cs = dfrom; cs <= dto; cs += dstp)
+            // cs is built by repeated addition, so rounding can leave the last step just above dto.
+            // Half a step of slack keeps dto in the list; every density loop uses the same bound.
+            // dstp must be positive or this loop never ends.
+            for (cs = dfrom; cs <= dto + dstp / 2; cs += dstp)
             {
                 cb_dens.Items.Add(cs.ToString());               
             }
@@ -388,7 +388,7 @@ namespace CorrectionDensity
                         }
                      }
                     xxx = 1;
-                    for (cs = dfrom; cs <= dto; cs += dstp)
+                    for (cs = dfrom; cs <= dto + dstp / 2; cs += dstp)
                     {
                         // rm converts degrees to radians. G is Somigliana's normal gravity in m/s²
                         // from the axes a and b and the end values gam0 and gam45. Multiplying by
@@ -486,7 +486,7 @@ namespace CorrectionDensity
                         us = K * data[indx, 3] + 0.5 * T3 * data[indx, 3] * data[indx, 3];
                         T1 = data[indx, 5] + data[indx, 6] + data[indx, 7];
                         TT = 0.0419251 * data[indx, 3] * (1 + Math.Sin(sf) - data[indx, 3] * sf2 / (a + data[indx, 3]) + data[indx, 3] * data[indx, 3] * sf4 / ((a + data[indx, 3]) * (a + data[indx, 3])));                        
-                        x5 = data[indx, 4] - G * 100000 - us * 100000 - TT * cx + T1 - rp;                        
+                        x5 = data[indx, 4] - G * 100000 - us * 100000 - TT * cx + T1 * cx - rp;                        
                         binf.Add(x5);
                         tc.Add(T1);
                         aw += T1; ay += x5; ah += data[indx, 3];
@@ -886,7 +886,7 @@ namespace CorrectionDensity
             double[,] a = new double[nmax, 3];
             double[,] az = new double[4, 4];
             double[] z = new double[4];          
-            double[] Y = new double[4];
+            double[] Y = new double[3];
             for (nd = 0; nd < nmax; nd++)
             {
                 // Column 0 is the anomaly, and columns 1-3 are the predictors. The index shifts
@@ -926,7 +926,7 @@ namespace CorrectionDensity
                 }
             }
             double xxx = nmax, yyy = nmax - 1;
-            double z0 = Math.Sqrt((az[1,0] - az[0,0] * az[0,0]) / xxx / yyy);
+            double z0 = Math.Sqrt((az[1,0] - az[0,0] * az[0,0] / xxx) / yyy);
             z[0] = az[0,0] / xxx;
             for (i = 1; i < 4; i++)
             {
@@ -935,7 +935,7 @@ namespace CorrectionDensity
             }
             for (i = 0; i < nmax; i++)
             {
-                a[i, 0] = u[i];
+                a[i, 0] = r[i, 0];
                 a[i, 1] = z[0];
                 for (j = 1; j < 4; j++)
                 {
@@ -1011,14 +1011,15 @@ namespace CorrectionDensity
         }
 
         /// <summary>
-        /// Gauss-Jordan elimination without row exchanges. On success a becomes the identity and b
-        /// holds the solution. On false both are left part-reduced.
+        /// Gauss-Jordan elimination without row exchanges on the m × m block at the top-left of a,
+        /// with m = b.Length. On success that block becomes the identity and b holds the solution.
+        /// On false both are left part-reduced.
         /// </summary>
         private bool SLE(double[,] a, double[] b, double zero)
         {
             int n, i, j;
             double el;
-            int m = a.GetLength(0);
+            int m = b.Length;
             for (n = 0; n < m; n++)
             {
                 el = a[n,n];
@@ -1186,7 +1187,7 @@ namespace CorrectionDensity
                             if (data[idx, 3] < hmin) hmin = data[idx, 3];
                             if (data[idx, 3] > hmax) hmax = data[idx, 3];
                             pnt.Add(data[idx, 2]);
-                            for (double cs = dfrom; cs <= dto; cs += dstp)
+                            for (double cs = dfrom; cs <= dto + dstp / 2; cs += dstp)
                             {
                                 grav = data[idx, 8] * rm;
                                 cos2 = Math.Cos(grav) * Math.Cos(grav);
@@ -1226,7 +1227,7 @@ namespace CorrectionDensity
                     string pfilen = System.IO.Path.GetDirectoryName(txt_input.Text) + "\\" + System.IO.Path.GetFileNameWithoutExtension(txt_input.Text) + "_" + gii.ToString() + ".dat";
                     StreamWriter pw = new StreamWriter(pfilen, false, System.Text.Encoding.ASCII);
                     pw.Write("      X[m]       Y[m]   H[m.a.s]");
-                    for (double dn = dfrom; dn <= dto; dn += dstp)
+                    for (double dn = dfrom; dn <= dto + dstp / 2; dn += dstp)
                     {
                         pw.Write("{0,10:F2}", dn);
                     }
@@ -1256,7 +1257,7 @@ namespace CorrectionDensity
                 // This loop must produce the same density list as the one that fills cb_dens in
                 // btn_calc_Click, because rr is later indexed by cb_dens.SelectedIndex. Changing
                 // the range or step text between Calc and a click breaks that pairing.
-                for (double dn = dfrom; dn <= dto; dn += dstp)
+                for (double dn = dfrom; dn <= dto + dstp / 2; dn += dstp)
                 {
                     cr = PearsnDetail(hh, uu, dd, dn);
                     rr.Add(cr);
