@@ -128,6 +128,7 @@ namespace CorrectionDensity
                 txt_densStep.Text = System.Configuration.ConfigurationManager.AppSettings["dstep"].ToString();
                 res = System.Configuration.ConfigurationManager.AppSettings["useall"];
                 chb_alldens.Checked = Boolean.Parse(res);
+                cb_dens.Visible = !chb_alldens.Checked;
                 res = System.Configuration.ConfigurationManager.AppSettings["viewint"];
                 chb_viewinter.Checked = Boolean.Parse(res);
                 res = System.Configuration.ConfigurationManager.AppSettings["writepoint"];
@@ -1386,10 +1387,10 @@ namespace CorrectionDensity
             if (bZoom == true)
             {
                 pb_xy.Image = bmp;                
-                x = mx1;
-                y = my1;
-                wx = mx2 - mx1;
-                wy = my2 - my1;
+                x = Math.Min(mx1, mx2);
+                y = Math.Min(my1, my2);
+                wx = Math.Abs(mx2 - mx1);
+                wy = Math.Abs(my2 - my1);
                 g.DrawRectangle(Pens.Yellow, x, y, wx, wy);
             }
         }
@@ -1399,8 +1400,8 @@ namespace CorrectionDensity
             Graphics g = e.Graphics;
             Color c = Color.White;
             SolidBrush myb = new SolidBrush(c);
-            int w = pb_xy.Width;
-            int h = pb_xy.Height;
+            int w = pb_hcba.Width;
+            int h = pb_hcba.Height;
             g.FillRectangle(Brushes.White, 0, 0, w, h);
             // hh is emptied by btn_calc_Click and refilled only by a click, which also fills rr,
             // so the lookups below have data.
@@ -1661,7 +1662,7 @@ namespace CorrectionDensity
             y2 = (int)(Math.Floor(0.1*pb_xy.Height));
             if (e.Y <= y2 || e.Y >= y2+y1)
                 return;
-            var d2 = (double)y1 / (ymax - ymin);
+            var d2 = (double)(y1 - y2) / (ymax - ymin);
             var yy = (double)ymax - (my2 - y2) / d2;
             var yy1 = (double)ymax - (my1 - y2) / d2;             
             if (mx2 < mx1)
@@ -1697,7 +1698,6 @@ namespace CorrectionDensity
                 return;
             if (e.Button != System.Windows.Forms.MouseButtons.Left)
                 return;
-            int i;
             // (0, 0) in mx1 and my1 marks that no drag is in progress. The first move with the
             // left button snapshots the plot into bmp and anchors both corners there.
             if (mx1 == 0 && my1 == 0)
@@ -1713,17 +1713,9 @@ namespace CorrectionDensity
             }
             else
             {
+                // The first corner stays where the drag began. pb_xy_MouseUp orders the corners.
                 mx2 = e.X;
                 my2 = e.Y;                
-                // Corners are kept ordered so that mx1 <= mx2 and my1 <= my2.
-                if (mx2 < mx1)
-                {
-                    i = mx2; mx2 = mx1; mx1 = i;
-                }
-                if (my2 < my1)
-                {
-                    i = my2; my2 = my1; my1 = i;
-                }
             }
             bZoom = true;
             pb_xy.Invalidate();
