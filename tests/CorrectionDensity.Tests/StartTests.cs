@@ -43,7 +43,7 @@ namespace CorrectionDensity.Tests
         public void ClosingWritesTheSettingsBack()
         {
             string path = Application.ExecutablePath + ".config";
-            string saved = File.Exists(path) ? File.ReadAllText(path) : null;
+            byte[] saved = File.Exists(path) ? File.ReadAllBytes(path) : null;
             File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, path, true);
             try
             {
@@ -60,7 +60,7 @@ namespace CorrectionDensity.Tests
             finally
             {
                 if (saved != null)
-                    File.WriteAllText(path, saved);
+                    File.WriteAllBytes(path, saved);
                 else
                     File.Delete(path);
             }
