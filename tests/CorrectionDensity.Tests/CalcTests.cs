@@ -12,7 +12,7 @@ namespace CorrectionDensity.Tests
         const string Header = "     Point         X[m]         Y[m]     H[m.a.s]   CD[g.cm-3]    CBA[mGal]    Radius[m]            N    CBA(2.67) Interpol";
 
         /// <summary>Runs Calc on stations of the given density and returns the results file.</summary>
-        static string Calc(Form1 form, double density, int method, string from, string to, string step)
+        internal static string Calc(Form1 form, double density, int method, string from, string to, string step)
         {
             string dir = Grids.Dir();
             Ui.Text(form, "txt_input", Stations.Write(dir, density));

@@ -10,17 +10,6 @@ namespace CorrectionDensity.Tests
 {
     public class MapTests
     {
-        static string CalcStations(Form1 form)
-        {
-            string input = Stations.Write(Grids.Dir(), 2.40);
-            Ui.Text(form, "txt_input", input);
-            Ui.Text(form, "txt_output", input + ".out");
-            Ui.Text(form, "txt_densTo", "2.3");
-            Ui.Text(form, "txt_densStep", "0.1");
-            Ui.Calc(form);
-            return input;
-        }
-
         /// <summary>The pixel of a point on the station map, by pb_xy_Paint's mapping.</summary>
         static Point Pixel(Form1 form, double x, double y)
         {
@@ -41,7 +30,7 @@ namespace CorrectionDensity.Tests
         {
             Ui.WithForm(form =>
             {
-                string input = CalcStations(form);
+                string input = Path.Combine(Path.GetDirectoryName(CalcTests.Calc(form, 2.40, 0, "2.0", "2.3", "0.1")), "survey.dat");
                 Ui.Get<CheckBox>(form, "chb_point").Checked = true;
                 // Station 211 is row 210, at the middle of the map.
                 Ui.Call(form, "pb_xy_MouseClick", form, Mouse(Pixel(form, -427500, -1247500)));
@@ -63,7 +52,7 @@ namespace CorrectionDensity.Tests
         {
             Ui.WithForm(form =>
             {
-                CalcStations(form);
+                CalcTests.Calc(form, 2.40, 0, "2.0", "2.3", "0.1");
                 Ui.Get<RadioButton>(form, "rb2").Checked = true;
                 Size s = Ui.Get<PictureBox>(form, "pb_xy").Size;
                 double tx = 2 * 4750 / Math.Floor(0.8 * s.Width), ty = 2 * 4750 / Math.Floor(0.75 * s.Height);
