@@ -1357,10 +1357,12 @@ namespace CorrectionDensity
                             if (data[j, 0] < xmin || data[j, 0] > xmax || data[j, 1] < ymin || data[j, 1] > ymax)
                                 continue;
                             // Maps a density to one of 39 colour bands across the From-To range.
-                            // Example: for 2.0-3.0, dx1 = 0.02564, 2.5 gives band 19, and exactly
-                            // 3.0 gives 39. Band 39, or a density below From (such as an unset 0),
-                            // is drawn white.
+                            // Example: for 2.0-3.0, dx1 = 0.02564, 2.5 gives band 19, and 3.0 (To,
+                            // within the density loops' rounding) gives the top band 38. A density
+                            // below From (such as an unset 0) or above To is drawn white.
                             kk = (int)Math.Floor((data[j, 9]-df1)/dx1);
+                            if (kk == 39 && data[j, 9] - df2 <= 0.001)
+                                kk = 38;
                             if (kk<0 || kk>38)
                             {
                                 c = Color.White;
@@ -1498,6 +1500,8 @@ namespace CorrectionDensity
                 if (chb_alldens.Checked || (Math.Abs(dd[j]-denx)<=0.001))
                 {
                     kk = (int)Math.Floor((dd[j] - df1) / dx1);
+                    if (kk == 39 && dd[j] - df2 <= 0.001)
+                        kk = 38;
                     if (kk < 0 || kk > 38)
                     {
                         c = Color.White;

@@ -47,6 +47,37 @@ namespace CorrectionDensity.Tests
             });
         }
 
+        /// <summary>The colours a paint handler draws, painted into a bitmap of the box's size.</summary>
+        static HashSet<Color> Painted(Form1 form, string box, Rectangle area)
+        {
+            Size s = Ui.Get<PictureBox>(form, box).Size;
+            using (Bitmap b = new Bitmap(s.Width, s.Height))
+            {
+                using (Graphics g = Graphics.FromImage(b))
+                    Ui.Call(form, box + "_Paint", form, new PaintEventArgs(g, new Rectangle(Point.Empty, s)));
+                area.Intersect(new Rectangle(Point.Empty, s));
+                return new HashSet<Color>(Enumerable.Range(area.X, area.Width).SelectMany(x => Enumerable.Range(area.Y, area.Height).Select(y => Color.FromArgb(b.GetPixel(x, y).ToArgb()))));
+            }
+        }
+
+        [Fact]
+        public void DensityAtTheTopOfTheRangeTakesTheTopColour()
+        {
+            Ui.WithForm(form =>
+            {
+                double[] top = Stations.Results(CalcTests.Calc(form, 2.30, 0, "2.0", "2.3", "0.1"))
+                    .Where(r => r[4] == 2.3).OrderBy(r => Math.Abs(r[1] + 427500) + Math.Abs(r[2] + 1247500)).First();
+                Color topColour = Color.FromArgb(Ui.Get<Color[]>(form, "Colortbl")[38].ToArgb());
+                Point p = Pixel(form, top[1], top[2]);
+                Assert.Contains(topColour, Painted(form, "pb_xy", new Rectangle(p.X - 1, p.Y - 1, 4, 4)));
+
+                // A click there: the H-CBA graph of all densities shows the top density's series too.
+                Ui.Get<CheckBox>(form, "chb_alldens").Checked = true;
+                Ui.Call(form, "pb_xy_MouseClick", form, Mouse(p));
+                Assert.Contains(topColour, Painted(form, "pb_hcba", new Rectangle(0, 0, 10000, 10000)));
+            });
+        }
+
         [Fact]
         public void DragZoomsToTheRectangleAndOriginalViewRestores()
         {
