@@ -55,7 +55,6 @@ namespace CorrectionDensity.Tests
             {
                 using (Graphics g = Graphics.FromImage(b))
                     Ui.Call(form, box + "_Paint", form, new PaintEventArgs(g, new Rectangle(Point.Empty, s)));
-                area.Intersect(new Rectangle(Point.Empty, s));
                 return new HashSet<Color>(Enumerable.Range(area.X, area.Width).SelectMany(x => Enumerable.Range(area.Y, area.Height).Select(y => Color.FromArgb(b.GetPixel(x, y).ToArgb()))));
             }
         }
@@ -74,7 +73,7 @@ namespace CorrectionDensity.Tests
                 // A click there: the H-CBA graph of all densities shows the top density's series too.
                 Ui.Get<CheckBox>(form, "chb_alldens").Checked = true;
                 Ui.Call(form, "pb_xy_MouseClick", form, Mouse(p));
-                Assert.Contains(topColour, Painted(form, "pb_hcba", new Rectangle(0, 0, 10000, 10000)));
+                Assert.Contains(topColour, Painted(form, "pb_hcba", new Rectangle(Point.Empty, Ui.Get<PictureBox>(form, "pb_hcba").Size)));
             });
         }
 
