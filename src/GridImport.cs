@@ -17,7 +17,7 @@ namespace CorrectionDensity
         /// read from the file, so they must stay uppercase hex strings without leading zeros.
         /// </summary>
         const string file_id_str = "42525344";
-        const string grid_str = "49544c46";
+        const string grid_str = "49544C46";
         const string dims_str = "44495247";
         const string data_str = "41544144";
 
@@ -198,8 +198,10 @@ namespace CorrectionDensity
                 double oxstp = xstp * 3600;
                 double oystp = ystp * 3600;
 
-                r = (uint)Math.Floor((ix - oxlo) / oxstp);
-                c = (uint)Math.Floor((iy - oylo) / oystp);
+                r = (uint)Math.Max(0, Math.Floor((ix - oxlo) / oxstp));
+                if (r > nx - 2) r = nx - 2;
+                c = (uint)Math.Max(0, Math.Floor((iy - oylo) / oystp));
+                if (c > ny - 2) c = ny - 2;
 
                 x1 = (r * oxstp + oxlo) / 3600;
                 x2 = ((r + 1) * oxstp + oxlo) / 3600;
@@ -694,7 +696,7 @@ namespace CorrectionDensity
         /// <returns></returns>
         private bool LoadSurferGSBinary(string sFileName, bool bHeader)
         {
-            using (br = new BinaryReader(File.Open(sFileName, FileMode.Open)))
+            using (br = new BinaryReader(File.OpenRead(sFileName)))
             {
                 try
                 {
@@ -792,7 +794,7 @@ namespace CorrectionDensity
         /// <returns></returns>
         private bool LoadSurferGridNative(string sFileName, bool bHeader)
         {
-            using (br = new BinaryReader(File.Open(sFileName, FileMode.Open)))
+            using (br = new BinaryReader(File.OpenRead(sFileName)))
             {
                 try
                 {
@@ -938,7 +940,7 @@ namespace CorrectionDensity
         /// <returns></returns>
         private bool LoadGeosoftGrid(string sFileName, bool bHeader)
         {
-            using (br = new BinaryReader(File.Open(sFileName, FileMode.Open)))
+            using (br = new BinaryReader(File.OpenRead(sFileName)))
             {
                 try
                 {
@@ -1109,7 +1111,7 @@ namespace CorrectionDensity
             uint tei, tej, tk, l0, k0;
             double nexl, neyl;
 
-            using (br = new BinaryReader(File.Open(sFileName, FileMode.Open)))
+            using (br = new BinaryReader(File.OpenRead(sFileName)))
             {
                 try
                 {
@@ -1139,10 +1141,10 @@ namespace CorrectionDensity
                     xstp = (xhi - nexl) / (nx - 1);
                     ystp = (yhi - neyl) / (ny - 1);
 
-                    l0 = (uint)Math.Floor((gx1 - nexl) / xstp) - lem;
-                    uint l1 = (uint)Math.Ceiling((gx2 - nexl) / xstp) + lem;
-                    k0 = (uint)Math.Floor((gy1 - neyl) / ystp) - lem;
-                    uint k1 = (uint)Math.Ceiling((gy2 - neyl) / ystp) + lem;
+                    l0 = (uint)Math.Max(0, Math.Floor((gx1 - nexl) / xstp) - lem);
+                    uint l1 = (uint)Math.Min(nx - 1, Math.Ceiling((gx2 - nexl) / xstp) + lem);
+                    k0 = (uint)Math.Max(0, Math.Floor((gy1 - neyl) / ystp) - lem);
+                    uint k1 = (uint)Math.Min(ny - 1, Math.Ceiling((gy2 - neyl) / ystp) + lem);
 
                     // For example, l0 = 4 and l1 = 9 give nx = 6 window columns, and xlo moves to
                     // nexl + 4*xstp.
@@ -1248,7 +1250,7 @@ namespace CorrectionDensity
         {
             uint r, c, i, j;
 
-            using (br = new BinaryReader(File.Open(sFileName, FileMode.Open)))
+            using (br = new BinaryReader(File.OpenRead(sFileName)))
             {
                 try
                 {
@@ -1501,7 +1503,7 @@ namespace CorrectionDensity
         {
             uint r, c, tp;
 
-            using (br = new BinaryReader(File.Open(sFileName, FileMode.Open)))
+            using (br = new BinaryReader(File.OpenRead(sFileName)))
             {
                 try
                 {
@@ -1572,10 +1574,10 @@ namespace CorrectionDensity
                             gridtype = GridType.gtSurfer7;
 
                             // Formiruem okno | NEW SIZES/LOCATIONS
-                            r = (uint)Math.Floor((gx1 - xlo) / xstp) - lem;
-                            uint r1 = (uint)Math.Ceiling((gx2 - xlo) / xstp) + lem;
-                            c = (uint)Math.Floor((gy1 - ylo) / ystp) - lem;
-                            uint c1 = (uint)Math.Ceiling((gy2 - ylo) / ystp) + lem;
+                            r = (uint)Math.Max(0, Math.Floor((gx1 - xlo) / xstp) - lem);
+                            uint r1 = (uint)Math.Min(nx - 1, Math.Ceiling((gx2 - xlo) / xstp) + lem);
+                            c = (uint)Math.Max(0, Math.Floor((gy1 - ylo) / ystp) - lem);
+                            uint c1 = (uint)Math.Min(ny - 1, Math.Ceiling((gy2 - ylo) / ystp) + lem);
                             // onv and one are taken here before nx and ny are replaced by the
                             // window sizes.
                             onv = nx;
@@ -1780,10 +1782,10 @@ namespace CorrectionDensity
                     gridtype = GridType.gtEsriASCII;
 
                     // PAKEICIAM LANGUS
-                    uint r = (uint)Math.Floor((gx1 - xlo) / xstp) - lem;
-                    uint r1 = (uint)Math.Ceiling((gx2 - xlo) / xstp) + lem;
-                    uint c = (uint)Math.Floor((gy1 - ylo) / ystp) - lem;
-                    uint c1 = (uint)Math.Ceiling((gy2 - ylo) / ystp) + lem;
+                    uint r = (uint)Math.Max(0, Math.Floor((gx1 - xlo) / xstp) - lem);
+                    uint r1 = (uint)Math.Min(nx - 1, Math.Ceiling((gx2 - xlo) / xstp) + lem);
+                    uint c = (uint)Math.Max(0, Math.Floor((gy1 - ylo) / ystp) - lem);
+                    uint c1 = (uint)Math.Min(ny - 1, Math.Ceiling((gy2 - ylo) / ystp) + lem);
 
                     onv = nx;
                     one = ny;
@@ -1934,10 +1936,10 @@ namespace CorrectionDensity
                     xstp = (xhi - xlo) / (nx - 1);
                     ystp = (yhi - ylo) / (ny - 1);
 
-                    uint r = (uint)Math.Floor((gx1 - xlo) / xstp) - lem;
-                    uint r1 = (uint)Math.Ceiling((gx2 - xlo) / xstp) + lem;
-                    uint c = (uint)Math.Floor((gy1 - ylo) / ystp) - lem;
-                    uint c1 = (uint)Math.Ceiling((gy2 - ylo) / ystp) + lem;
+                    uint r = (uint)Math.Max(0, Math.Floor((gx1 - xlo) / xstp) - lem);
+                    uint r1 = (uint)Math.Min(nx - 1, Math.Ceiling((gx2 - xlo) / xstp) + lem);
+                    uint c = (uint)Math.Max(0, Math.Floor((gy1 - ylo) / ystp) - lem);
+                    uint c1 = (uint)Math.Min(ny - 1, Math.Ceiling((gy2 - ylo) / ystp) + lem);
 
                     double galo = xlo;
                     double gabe = ylo;
@@ -2036,25 +2038,23 @@ namespace CorrectionDensity
             if (gridtype == GridType.gtSurferGSBin)
             {
                 if (!ReadFromHugeSurferGrid(br, fd, 2, l0, k0, onv)) return false;
-                // This blank test reads dd, which is never filled in this branch, while the values
-                // come from fd.
-                if (dd[0] < 1E+38)
+                if (fd[0] < 1E+38)
                 {
                     bod[0] = fd[0];
                     bod[4]++;
                 }
-                if (dd[1] < 1E+38)
+                if (fd[1] < 1E+38)
                 {
                     bod[1] = fd[1];
                     bod[4]++;
                 }
                 if (!ReadFromHugeSurferGrid(br, fd, 2, l0, k0 + 1, onv)) return false;
-                if (dd[0] < 1E+38)
+                if (fd[0] < 1E+38)
                 {
                     bod[3] = fd[0];
                     bod[4]++;
                 }
-                if (dd[1] < 1E+38)
+                if (fd[1] < 1E+38)
                 {
                     bod[2] = fd[1];
                     bod[4]++;

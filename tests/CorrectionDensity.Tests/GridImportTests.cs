@@ -25,9 +25,11 @@ namespace CorrectionDensity.Tests
                 // One blank node, in the top right corner.
                 string path = Grids.Write(dir, format, (i, j) => i == 4 && j == 3 ? Grids.Blank : Grids.Plane(100 + 10 * i, 200 + dy * j));
                 GridImport gi = new GridImport();
-                // A second load of the same file must not count its blanks twice.
+                // A second load of the same file must not count its blanks twice; the file may be
+                // open for reading elsewhere.
                 Assert.True(gi.LoadGrid(path, false, false), format);
-                Assert.True(gi.LoadGrid(path, false, false), format);
+                using (new StreamReader(path))
+                    Assert.True(gi.LoadGrid(path, false, false), format);
                 Assert.Equal(Types[f], gi.gridtype);
                 Assert.Equal(5u, gi.nx);
                 Assert.Equal(4u, gi.ny);
@@ -53,6 +55,10 @@ namespace CorrectionDensity.Tests
             Assert.True(gi.LoadGrid(path, false, false));
             Assert.Equal(0, gi.BilinearInterpol(95, 205, false), 6);
             Assert.Equal(0, gi.BilinearInterpol(115, 195, false), 6);
+            // Geographic points (degrees) on the last column or row, or west of the grid.
+            Assert.Equal(10, gi.BilinearInterpol(140, 205, true), 6);
+            Assert.Equal(10, gi.BilinearInterpol(115, 230, true), 6);
+            Assert.Equal(0, gi.BilinearInterpol(95, 205, true), 6);
         }
 
         [Fact]
@@ -91,6 +97,17 @@ namespace CorrectionDensity.Tests
                             Near(Grids.Plane(gi.xlo + 10 * i, gi.ylo + dy * j), gi.fpoints[i, j], what + " node " + i + "," + j);
                     Near(Grids.Plane(125, 200 + 1.5 * dy), gi.BilinearInterpol(125, 200 + 1.5 * dy, false), what + " inner point");
                 }
+                if (format.StartsWith("geosoft")) continue;
+                // Windows at the corners, whose border of 1 reaches past the grid, end at its edge.
+                GridImport gc = new GridImport();
+                Assert.True(gc.LoadWindowGrid(path, 102, 108, 202, 208, 1), format + " lower left");
+                Assert.Equal(3u, gc.nx);
+                Assert.Equal(3u, gc.ny);
+                Near(Grids.Plane(100, 200), gc.fpoints[0, 0], format + " lower left node");
+                Assert.True(gc.LoadWindowGrid(path, 132, 138, 202 + 2 * dy, 198 + 3 * dy, 1), format + " upper right");
+                Assert.Equal(3u, gc.nx);
+                Assert.Equal(3u, gc.ny);
+                Near(Grids.Plane(140, 200 + 3 * dy), gc.fpoints[2, 2], format + " upper right node");
             }
         }
 
