@@ -207,6 +207,10 @@ namespace CorrectionDensity
             double c_local;
             fi = c_local = 0.0;
             GK_to_Krasovski(xin, yin, ref fi, ref c_local, zone);
+            var difFiS = InterpolDifFiS(fi, c_local);
+            var difLaS = InterpolDifLaS(fi, c_local);
+            fi += difFiS;
+            c_local += difLaS;
             xout = c_local;
             yout = fi;
         }
@@ -743,12 +747,17 @@ namespace CorrectionDensity
         }
 
         /// <summary>
-        /// JTSK from Bessel with no grid correction: xin is longitude, yin latitude.
+        /// JTSK from Bessel: xin is longitude, yin latitude. As on the WGS84 and Krasovski routes,
+        /// the Bessel correction is subtracted, and xin and yin are changed in place.
         /// </summary>
         private void BESSEL_to_JTSK()
         {
             double pomy, pomx;
             pomy = pomx = 0.0;
+            var difFi = InterpolDifFi(yin, xin);
+            var difLa = InterpolDifLa(yin, xin);
+            yin -= difFi;
+            xin -= difLa;
             Bessel_to_JTSK(yin, xin, ref pomx, ref pomy);
 
             xout = pomy;
@@ -760,12 +769,7 @@ namespace CorrectionDensity
             double pomy, pomx;
             pomy = pomx = 0.0;
 
-            // Unlike the WGS84 and Krasovski routes, here the Bessel correction is added to reach
-            // JTSK03, and xin and yin are changed in place.
-            var difFi = InterpolDifFi(yin, xin);
-            var difLa = InterpolDifLa(yin, xin);
-            yin += difFi;
-            xin += difLa;
+            // As on the WGS84 and Krasovski routes, JTSK03 is reached with no Bessel correction.
             Bessel_to_JTSK(yin, xin, ref pomx, ref pomy);
 
             xout = pomy;
@@ -934,24 +938,24 @@ namespace CorrectionDensity
             var zone = 15;
             double x, y;
             x = y = 0.0;
+            var difFiS = InterpolDifFiS(yin, xin);
+            var difLaS = InterpolDifLaS(yin, xin);
+            yin -= difFiS;
+            xin -= difLaS;
             Krasovski_to_GK(yin, xin, ref x, ref y, zone);
             xout = y;
             yout = x;
         }
 
         /// <summary>
-        /// Krasovski input is treated as the plain grid, so the S corrections are added for the 03
-        /// variant and xin, yin are changed in place.
+        /// Krasovski input is in the 03 frame, as on the WGS84 route, so the 03 variants take no S
+        /// correction; the plain grids subtract it, and xin, yin are changed in place.
         /// </summary>
         private void KRASOVSKI_to_GK1503()
         {
             var zone = 15;
             double x, y;
             x = y = 0.0;
-            var difFiS = InterpolDifFiS(yin, xin);
-            var difLaS = InterpolDifLaS(yin, xin);
-            yin += difFiS;
-            xin += difLaS;
             Krasovski_to_GK(yin, xin, ref x, ref y, zone);
             xout = y;
             yout = x;
@@ -962,6 +966,10 @@ namespace CorrectionDensity
             var zone = 21;
             double x, y;
             x = y = 0.0;
+            var difFiS = InterpolDifFiS(yin, xin);
+            var difLaS = InterpolDifLaS(yin, xin);
+            yin -= difFiS;
+            xin -= difLaS;
             Krasovski_to_GK(yin, xin, ref x, ref y, zone);
             xout = y;
             yout = x;
@@ -972,10 +980,6 @@ namespace CorrectionDensity
             var zone = 21;
             double x, y;
             x = y = 0.0;
-            var difFiS = InterpolDifFiS(yin, xin);
-            var difLaS = InterpolDifLaS(yin, xin);
-            yin += difFiS;
-            xin += difLaS;
             Krasovski_to_GK(yin, xin, ref x, ref y, zone);
             xout = y;
             yout = x;

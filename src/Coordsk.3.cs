@@ -184,10 +184,8 @@ namespace CorrectionDensity
             m12 = dX + (m1 + w3 * m2 - w2 * m3);
             m22 = dY + (-w3 * m1 + m2 + w1 * m3);
             m32 = dZ + (w2 * m1 - w1 * m2 + m3);
-            // Atan of the Y/X ratio only returns -90..90 degrees, so longitudes with a negative X
-            // component fold into that range; the result holds only for points where X stays
-            // positive.
-            d1 = Math.Atan(m22 / m12);
+            // Atan2 keeps the quadrant, so longitudes beyond ±90 degrees come out whole.
+            d1 = Math.Atan2(m22, m12);
 
             // The target ellipsoid parameters must be loaded only after the shifted XYZ is formed,
             // because a and p are reused here.
@@ -310,7 +308,7 @@ namespace CorrectionDensity
             UTMEasting = (double)(k0 * N * (A + (1 - T + C) * A * A * A / 6 + (5 - 18 * T + T * T + 72 * C - 58 * eccPrimeSquared) * A * A * A * A * A / 120) + 500000.0);
             UTMNorthing = (double)(k0 * (M + N * Math.Tan(LatRad) * (A * A / 2 + (5 - T + 9 * C + 4 * C * C) * A * A * A * A / 24 + (61 - 58 * T + T * T + 600 * C - 330 * eccPrimeSquared) * A * A * A * A * A * A / 720)));
             // Northing is negative south of the equator until the 10,000 km false northing is
-            // added. UTMtoLL never subtracts it back, so southern results do not round-trip.
+            // added. UTMtoLL subtracts it back for bands below 'N'.
             if (Lat < 0)
                 UTMNorthing = UTMNorthing + 10000000; //10000000 meter offset for southern hemisphere
         }
@@ -371,8 +369,8 @@ namespace CorrectionDensity
         }
 
         /// <summary>
-        /// The band letter UTMYZone is ignored, so the northing is always treated as a northern
-        /// hemisphere value.
+        /// A band letter below 'N' marks a southern northing, which carries the 10,000 km false
+        /// northing.
         /// </summary>
         private void UTMtoLL(double UTMNorthing, double UTMEasting, int UTMXZone,
                              char UTMYZone, ref double Lat, ref double Long)
@@ -395,6 +393,8 @@ namespace CorrectionDensity
             double x, y;
             x = UTMEasting - 500000.0; //remove 500,000 meter offset for longitude
             y = UTMNorthing;
+            if (UTMYZone < 'N')
+                y -= 10000000.0; //remove 10,000,000 meter offset used for southern hemisphere
             int ZoneNumber;
             ZoneNumber = UTMXZone;
             LongOrigin = (ZoneNumber - 1) * 6 - 180 + 3; //+3 puts origin in middle of zone

@@ -697,14 +697,18 @@ namespace CorrectionDensity
         }
 
         /// <summary>
-        /// No table correction is applied, so this Bessel output belongs to the uncorrected
-        /// national grid frame. JTSK03_to_BESSEL returns identical values for identical input.
+        /// The national correction is added, as on the Krasovski and WGS84 routes, so the Bessel
+        /// output is in the same frame as JTSK03_to_BESSEL and GK15_to_BESSEL.
         /// </summary>
         private void JTSK_to_BESSEL()
         {
             double num;
             double num3 = num = 0.0;
             JTSK_to_Bessel(xin, yin, ref num, ref num3);
+            double num6 = InterpolDifFi(num, num3);
+            double num7 = InterpolDifLa(num, num3);
+            num += num6;
+            num3 += num7;
             xout = num3;
             yout = num;
         }
@@ -1107,8 +1111,8 @@ namespace CorrectionDensity
         }
 
         /// <summary>
-        /// The Krasovski output is the raw inverse projection with no table correction.
-        /// GK1503_to_KRASOVSKI therefore returns the same values for the same input.
+        /// The S42 correction is added to the inverse projection, as on the WGS84 and Bessel
+        /// routes.
         /// </summary>
         private void GK15_to_KRASOVSKI()
         {
@@ -1116,6 +1120,10 @@ namespace CorrectionDensity
             double num = 0.0;
             double num2 = 0.0;
             GK_to_Krasovski(xin, yin, ref num, ref num2, zone);
+            double num3 = InterpolDifFiS(num, num2);
+            double num4 = InterpolDifLaS(num, num2);
+            num += num3;
+            num2 += num4;
             xout = num2;
             yout = num;
         }
@@ -1167,8 +1175,7 @@ namespace CorrectionDensity
         }
 
         /// <summary>
-        /// The S42 correction is added first to move into the plain GK frame. No national
-        /// correction is then applied, because the target is the "03" national grid.
+        /// Both "03" frames are linked without a table correction, as in GK2103_to_JTSK03.
         /// </summary>
         private void GK1503_to_JTSK03()
         {
@@ -1179,10 +1186,6 @@ namespace CorrectionDensity
             double num4;
             num3 = num4 = 0.0;
             GK_to_Krasovski(xin, yin, ref num3, ref num4, zone);
-            double num5 = InterpolDifFiS(num3, num4);
-            double num6 = InterpolDifLaS(num3, num4);
-            num3 += num5;
-            num4 += num6;
             double wGS84X;
             double wGS84Y;
             wGS84X = wGS84Y = 0.0;
