@@ -676,13 +676,19 @@ namespace CorrectionDensity
                             // insert into xyz
                             csql1 = @"insert into xyz (x,y,indx) values (@x, @y, @indx)";
                             // indx equals the row in data, which is how the click search maps hits
-                            // back to stations. (x, y) is the primary key, so two stations with
-                            // identical coordinates make this insert throw.
+                            // back to stations. (x, y) is the primary key, so a repeat station at
+                            // the same coordinates stays out of the table; the calculation
+                            // searches data itself and keeps it.
                             SQLiteCommand insr = new SQLiteCommand(csql1, conn);
                             insr.Parameters.AddWithValue("@x", v1);
                             insr.Parameters.AddWithValue("@y", v2);
                             insr.Parameters.AddWithValue("@indx", lineCount);
-                            insr.ExecuteNonQuery();
+                            try
+                            {
+                                insr.ExecuteNonQuery();
+                            }
+                            catch (SQLiteException)
+                            { }
                             lineCount = lineCount + 1;
                         }
                     }
@@ -1176,9 +1182,9 @@ namespace CorrectionDensity
                     {
                         int idx = (int)reader["indx"];
                         dist = Math.Sqrt((xc - data[idx, 0]) * (xc - data[idx, 0]) + (yc - data[idx, 1]) * (yc - data[idx, 1]));
-                        // Only stations within srad of the click are kept, whatever rad has grown
-                        // to. gii ends as the nearest of them, or -1 if none.
-                        if (dist <= srad)
+                        // Only stations within rad of the click are kept. gii ends as the nearest
+                        // of them, or -1 if none.
+                        if (dist <= rad)
                         {
                             if (dist < dmin)
                             {
@@ -1213,10 +1219,9 @@ namespace CorrectionDensity
                         }
                     }
                     reader.Close();
-                    // hh gets one entry per station per density, so npt counts stations ×
-                    // densities. With 21 densities, one station already exceeds a minp of 8 and
-                    // ends the loop.
-                    npt = hh.Count;
+                    // pnt gets one entry per station, so npt counts stations, as in the
+                    // calculation.
+                    npt = pnt.Count;
                 }
                 rr.Clear();
                 // Starts at 1 so any density scoring below 1 lowers it to the smallest |r| found.

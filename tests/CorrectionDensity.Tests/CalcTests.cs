@@ -43,6 +43,21 @@ namespace CorrectionDensity.Tests
         }
 
         [Fact]
+        public void RepeatStationAtTheSameSpotIsKept()
+        {
+            Ui.WithForm(form =>
+            {
+                string dir = Grids.Dir();
+                string input = Stations.Write(dir, 2.40);
+                File.AppendAllText(input, File.ReadLines(input).First() + "\n");
+                Ui.Text(form, "txt_input", input);
+                Ui.Text(form, "txt_output", Path.Combine(dir, "out.dat"));
+                Ui.Calc(form);
+                Assert.Equal(401, Stations.Results(Path.Combine(dir, "out.dat")).Count);
+            });
+        }
+
+        [Fact]
         public void JungParasnisAndParasnisParasnisKeepTheAssumedDensity()
         {
             Ui.WithForm(form =>
