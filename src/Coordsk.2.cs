@@ -948,8 +948,8 @@ namespace CorrectionDensity
         }
 
         /// <summary>
-        /// Krasovski input is in the 03 frame, as on the WGS84 route, so the 03 variants take no S
-        /// correction; the plain grids subtract it, and xin, yin are changed in place.
+        /// Krasovski input is in the 03 frame, as on the WGS84 route, so the 03 variant takes no S
+        /// correction.
         /// </summary>
         private void KRASOVSKI_to_GK1503()
         {
